@@ -84,6 +84,7 @@ public class Labyrinthe : MonoBehaviour {
 		if(ceiling)Spawn_ceiling();
 		
 		player = GameObject.FindGameObjectWithTag("Player");
+		loosecam = GameObject.Find("loosecam");
 		
 		if(GameObject.Find("jumpr") != null)jumpr = GameObject.Find("jumpr");
 		
@@ -97,6 +98,8 @@ public class Labyrinthe : MonoBehaviour {
 		list_of_think_chains = new List<List<float>>();
 		list_of_think_chains.Add(new List<float>());
 		Check_player_position();
+		spawn_location[0] = player_i;
+		spawn_location[1] = player_j;
 
 	}
 	
@@ -581,6 +584,7 @@ public class Labyrinthe : MonoBehaviour {
 		
 		Make_heatmap();
 		
+		play_time = 0;
 		foreach(int[] attempt in list_of_tries)
 		{
 			Debug.Log("ESSAI #" + (list_of_tries.IndexOf(attempt) + 1) + " --> time spent moving : " + attempt[0] + ", times spent thinking : " + attempt[1] + ", total time played : " + attempt[2]);
@@ -610,6 +614,7 @@ public class Labyrinthe : MonoBehaviour {
 		
 		loosecam.SetActive(false);
 		loosecam.camera.orthographicSize = 36;
+		timer_salles = new float[labyrinth_width,labyrinth_height];
 		
 		Respawn_floors ();
 		
@@ -760,7 +765,7 @@ public class Labyrinthe : MonoBehaviour {
 				floor.renderer.material.color = new Color(baseRed_HMap, baseGreen_HMap, baseBlue_HMap);
 				if(timer_salles[i, j] != 0)
 				{
-					
+					textmesh[i,j] = (TextMesh) Instantiate(hm_txt);
 					textmesh[i,j].text = ((int)timer_salles[i,j]) + "s (" + ((int)relative_total_timer) + "%)";
 					textmesh[i,j].transform.position = new Vector3(array_floor[i,j].transform.position.x - 5, 20, array_floor[i,j].transform.position.z);
 					textmesh[i,j].gameObject.SetActive(true);
@@ -821,6 +826,9 @@ public class Labyrinthe : MonoBehaviour {
 	
 	void prepare_move_think_chains()
 	{
+		list_of_chrono_posx.Clear();
+		list_of_chrono_width_blu.Clear();
+		list_of_chrono_width_orange.Clear();
 		for(int i = 0; i < list_of_tries.Count; i++)
 		{
 			int[] play_try = list_of_tries[i];
@@ -889,6 +897,7 @@ public class Labyrinthe : MonoBehaviour {
 		active_timer = "not_moving";
 		elapsed_not_moving += Time.deltaTime;
 		}
+		timer_salles[player_i, player_j] += Time.deltaTime;
 	}
 
 	private void make_move_think_chain()
