@@ -61,7 +61,23 @@ static class Scene
 		return player;
 	}
 
-	public static GameObject Cam { get { return Camera.main.gameObject; } }
+	// The jumpr: tag "jumpr", a box, a Rigidbody, child 0 holding "CLOWN" and the neck.
+	public static jumpr_s Jumpr(float x, float z, GameObject parent = null)
+	{
+		GameObject j = Box("jumpr", x, 1, z, 1, parent: parent);
+		j.tag = "jumpr";
+		j.With<Rigidbody>();
+		GameObject model = Make("model", x, 1, z, j), g = model;
+		Make("CLOWN", x, 1, z, model).With<Renderer>();
+		foreach (string part in "jpr_anim/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bone003".Split('/')) g = Make(part, x, 1.5f, z, g);
+		jumpr_s s = j.With<jumpr_s>();
+		s.speed = 2;
+		s.length_of_isblocked_cast = 1;
+		return s;
+	}
+
+	public static Renderer Map(this GameObject player) { return player.transform.FindChild("hand_origin/FBX_main/version003").renderer; }
+	public static Color Footprint(this map_screen m) { return m.transform.GetChild(0).renderer.material.color; }
 
 	// "_game" with a labyrinth of rooms 10 wide: floor, wall (two panels) and spawn_marker prefabs.
 	public static T Lab<T>(int width, int height, bool ceiling = false) where T : Labyrinthe, new()
@@ -103,8 +119,8 @@ static class Scene
 		m.blink_x_times = 2;
 		m.c_right = Color.green;
 		m.c_wrong = Color.red;
-		m.right = Make("right").Sound(0.1f);
-		m.wrong = Make("wrong").Sound(0.1f);
+		m.right = Make("right").Sound(0.15f);
+		m.wrong = Make("wrong").Sound(0.15f);
 		return m;
 	}
 

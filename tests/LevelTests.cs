@@ -1,0 +1,211 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : SceneTest
+{
+	static tuto2_script Tuto2()
+	{
+		tuto2_script lab = Scene.Lab<tuto2_script>(4, 4);
+		lab.maps = new[] { new Material(), new Material() };
+		lab.lift = Scene.Make("lift");
+		lab.lift.With<Animation>().Clip("lift_up", 2);
+		lab.confettis = Scene.Make("confettis");
+		lab.confettis.With<s_confettis_mp>().particles = new[] { Scene.Make("p1").With<ParticleSystem>(), Scene.Make("p2").With<ParticleSystem>() };
+		return lab;
+	}
+
+	[Fact]
+	public void J02_reveal_on_the_map()
+	{
+		GameObject player = Scene.Player(15, 1, 5);
+		tuto2_script lab = Tuto2();
+		map_screen m = Scene.MapScreen();
+		Renderer fb = m.transform.GetChild(0).renderer;
+		fb.enabled = false;
+		ParticleSystem[] parts = lab.confettis.GetComponent<s_confettis_mp>().particles;
+		Engine.Frame(0.1f);
+		parts[0].Play();
+		Scene.Run(4.5f);
+		player.Go(15, 1, -5);
+		Scene.Press(KeyCode.M);
+		Assert.False(m.needs_to_blink);
+		player.Go(15, 1, 5);
+		Engine.Frame(0.1f);
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.green, fb.material.color);
+		Assert.Equal(new Vector3(0.125f, -0.375f, 0), fb.transform.localPosition);
+		int lit = fb.enabled ? 1 : 0, sounds = m.right.isPlaying ? 1 : 0;
+		for (int f = 0; f < 30; f++)
+		{
+			bool was = fb.enabled;
+			Engine.Frame(0.1f);
+			if (fb.enabled && !was) lit++;
+			if (m.right.isPlaying) sounds++;
+		}
+		Assert.Equal(2, lit);
+		Assert.Equal(2, sounds);
+		Assert.False(m.wrong.isPlaying);
+		Assert.False(m.needs_to_blink);
+		Assert.False(parts[0].isPlaying);
+		Assert.True(parts[1].isPlaying);
+	}
+
+	[Fact]
+	public void J04_tutorial_level()
+	{
+		GameObject player = Scene.Player(5, 1, 5);
+		script_tuto lab = Scene.Lab<script_tuto>(3, 3);
+		lab.maps = new[] { new Material(), new Material(), new Material() };
+		map_screen m = Scene.MapScreen();
+		door_switch[] doors = new door_switch[3];
+		for (int n = 0; n < 3; n++)
+		{
+			doors[n] = Scene.Make("liftable_wall_" + (n + 1)).With<door_switch>();
+			doors[n].door = Scene.Make("door", parent: doors[n].gameObject);
+			doors[n].door_upto = 4;
+			doors[n].door_speed = 2;
+		}
+		Engine.Frame(0.1f);
+		Assert.Same(lab.maps[0], player.Map().material);
+		Assert.All(lab.array_wall_v.Cast<GameObject>().Where(w => w != null), w => Assert.Equal(180, w.Z()));
+		Engine.Frame(0.1f);
+		Assert.Equal(0, lab.array_wall_h[2, 1].Z());
+		player.Go(5, 1, 50);
+		Engine.Frame(0.1f);
+		Assert.Equal(0, Application.loadedLevel);
+
+		float[,] steps = { { 5, 5 }, { 15, 5 }, { 5, 15 }, { 25, 15 }, { 25, 25 } };
+		string[] colours = { "wrong", "right", "wrong", "right", "right" };
+		for (int s = 0; s < 5; s++)
+		{
+			player.Go(steps[s, 0], 1, steps[s, 1]);
+			Engine.Frame(0.1f);
+			Scene.Press(KeyCode.M);
+			Assert.Equal(colours[s] == "right" ? Color.green : Color.red, m.Footprint());
+			Scene.Run(2.5f);
+		}
+		Assert.All(doors, d => Assert.Equal("on", d.current_state));
+		Assert.All(doors, d => Assert.InRange(d.door.transform.position.y, 4, 4.3f));
+		Assert.Same(lab.maps[2], player.Map().material);
+		player.Go(25, 1, 50);
+		Engine.Frame(0.1f);
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void J07_tutorial_2()
+	{
+		GameObject player = Scene.Player(5, 1, 5);
+		tuto2_script lab = Tuto2();
+		map_screen m = Scene.MapScreen();
+		Scene.Box("toboggan", 50, 0, 0, 2, trigger: true).With<tuto2_tobogan_trig>().maplvl1 = new Material();
+		Engine.Frame(0.1f);
+		Assert.Same(lab.maps[0], player.Map().material);
+		Assert.All(lab.array_wall_h.Cast<GameObject>().Where(w => w != null), w => Assert.Equal(180, w.Z()));
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.red, m.Footprint());
+		Scene.Run(2);
+		player.Go(15, -3, 5);
+		Engine.Frame(0.1f);
+		Scene.Press(KeyCode.M);
+		Assert.False(m.needs_to_blink);
+		player.Go(15, 1, 5);
+		Engine.Frame(0.1f);
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.green, m.Footprint());
+		Assert.False(lab.array_floor[1, 0].activeSelf);
+		Assert.True(lab.lift.animation.isPlaying);
+		Assert.True(lab.confettis.GetComponent<s_confettis_mp>().particles[0].isPlaying);
+		player.Go(50, 0, 0);
+		Engine.Frame(0.1f);
+		Assert.Same(GameObject.Find("toboggan").GetComponent<tuto2_tobogan_trig>().maplvl1, player.Map().material);
+	}
+
+	[Fact]
+	public void J09_preprod_level()
+	{
+		GameObject player = Scene.Player(15, 1, 15);
+		lvl_preprod_script lab = Scene.Lab<lvl_preprod_script>(4, 4);
+		GameObject lh = Scene.Make("lighthouse", 20, 0, 20);
+		lh.With<lighthouse_s>().enabled = false;
+		Scene.Make("lighthouse_2").With<lighthouse_s>().enabled = false;
+		GameObject ld = Scene.Make("LDpreprod", 0, -4, 0), ld2 = Scene.Make("LDpreprod2", 100, 0, 0);
+		lift_s lift = Scene.Box("lift", 15, -10, 15, 4, true, ld).With<lift_s>();
+		lift.lift_up_to = 10;
+		lift.speed = 5;
+		Scene.Make("toboggan_preprod", 100, -5, 0, ld2);
+		light_mark_s balloon = Scene.Make("balloon").With<light_mark_s>();
+		Scene.Make("ballon", parent: balloon.gameObject).With<Renderer>();
+		balloon.lighthouse = lh;
+		balloon.bound_1 = 80;
+		balloon.bound_2 = 100;
+		balloon.color_when_lit = Color.green;
+		balloon.initial_color = Color.red;
+		lab.balloons = new[] { balloon.gameObject };
+		Scene.Jumpr(35, 35);
+		lab.jumpr_prefab = Scene.Jumpr(0, 0, Scene.Prefab("jumpr_prefab")).gameObject;
+		Engine.Frame(0.1f);
+		Assert.False(ld.activeSelf);
+		Assert.False(lab.array_floor[3, 3].activeSelf);
+		Assert.Same(lab, lh.GetComponent<lighthouse_s>().labyrinthe);
+		Assert.True(lab.array_wall_h[1, 1].GetComponent<wall_s>().blocked_open);
+
+		Scene.Press(KeyCode.Space);
+		GameObject copy = GameObject.Find("jumpr(Clone)");
+		Assert.True(Camera.main.WorldToScreenPoint(copy.transform.position).z < 0);
+		Assert.Same(lab, copy.GetComponent<jumpr_s>().labyrinthe);
+
+		player.Go(115, -6, 15);
+		Engine.Frame(0.1f);
+		Assert.True(ld.activeSelf);
+		Assert.False(ld2.activeSelf);
+		Assert.True(lab.array_floor[3, 3].activeSelf);
+		Assert.True(lab.array_floor[1, 1].collider.isTrigger);
+		Assert.True(copy == null);
+		Assert.Equal(new Vector3(15, -10, 15), player.transform.position);
+		Engine.Frame(0.1f);
+		Assert.Equal(lift.transform.position.y, lab.array_floor[1, 1].transform.position.y);
+		Scene.Press(KeyCode.G);
+		Assert.Equal(lab.array_floor[1, 1].transform.position + Vector3.up * 5, player.transform.position);
+
+		player.Go(15, -9, 15);
+		Scene.Run(1);
+		Assert.True(player.transform.position.y > -8);
+		Scene.Run(1.5f);
+		Assert.True(lift.is_up);
+		Assert.Equal(0, lab.array_floor[1, 1].transform.position.y);
+		Assert.False(lab.array_floor[1, 1].collider.isTrigger);
+		Assert.False(ld.activeSelf);
+		lh.Turn(90);
+		Scene.Run(0.2f);
+		Assert.Equal(Color.green, balloon.transform.GetChild(0).renderer.material.color);
+		lh.Turn(0);
+		Scene.Run(0.2f);
+		Assert.Equal(Color.red, balloon.transform.GetChild(0).renderer.material.color);
+		lab.tp_player();
+		int[][] rooms = { new[] { 0, 1 }, new[] { 1, 0 }, new[] { 2, 1 }, new[] { 1, 2 } };
+		Assert.Contains(rooms, r => lab.array_floor[r[0], r[1]].transform.position.x == player.transform.position.x && lab.array_floor[r[0], r[1]].transform.position.z == player.transform.position.z);
+	}
+
+	[Fact]
+	public void J10_trailer()
+	{
+		GameObject player = Scene.Player(5, 1, 5);
+		lvl_trailer_reveal_sequence lab = Scene.Lab<lvl_trailer_reveal_sequence>(4, 4);
+		lab.lonely_light = Scene.Make("lonely_light", 1, 7, 1).With<Light>();
+		GameObject[] lights = { Scene.Make("pl1"), Scene.Make("pl2") };
+		foreach (GameObject l in lights) l.tag = "point_lights";
+		player.With<trigger_anim>();
+		player.animation.Clip("av_trailer_intro_walk", 3);
+		Engine.Frame(0.1f);
+		Scene.Press(KeyCode.B);
+		Assert.True(lights[0] == null && lights[1] == null);
+		Assert.Equal(new Vector3(35, 7, 25), lab.lonely_light.transform.position);
+		Scene.Press(KeyCode.N);
+		Assert.False(lab.array_floor[3, 2].activeSelf);
+		Assert.False(player.animation.isPlaying);
+		Scene.Press(KeyCode.Space);
+		Assert.True(player.animation["av_trailer_intro_walk"].time > 0);
+	}
+}
