@@ -209,3 +209,117 @@ public class LevelTests : SceneTest
 		Assert.True(player.animation["av_trailer_intro_walk"].time > 0);
 	}
 }
+
+public class ChallengeTests : SceneTest
+{
+	[Fact]
+	public void J05_level_1_labyrinth()
+	{
+		GameObject player = Scene.Player(5, 1, 5);
+		map_screen m = Scene.MapScreen();
+		script_5x5 lab = Scene.Lab<script_5x5>(5, 5);
+		lab.maps = new[] { new Material() };
+		lab.win_audio = Scene.Make("win_audio").Sound(3);
+		jumpr_s jumpr = Scene.Jumpr(230, 0);
+		jumpr.autoswitch_spots = true;
+		jumpr.spots_array = new[] { Scene.Make("spot", 230, 0, 10) };
+		Scene.Make("door1", 200, -10, 10);
+		Scene.Make("door2", 210, -10, 0);
+		Scene.Make("door4", 220, -10, 0);
+		GameObject liftmark = Scene.Make("lift mark");
+		doublevswitch_lift lift = liftmark.With<doublevswitch_lift>();
+		lift.door = liftmark;
+		lift.switch_a = Scene.Make("switch_a");
+		lift.switch_b = Scene.Make("switch_b");
+		lift.switch_a.With<vswitch_s>().enabled = lift.switch_b.With<vswitch_s>().enabled = false;
+		lift.upto_1 = 16;
+		lift.door_speed = 10;
+		GameObject tbg1 = Scene.Make("toboggan_1", 135, -5, 5), tbg2 = Scene.Make("toboggan_2", 200, -10, 0);
+		GameObject c_t = Scene.Make("cylindre_sol_t"), c_l = Scene.Make("cylindre_sol_lift"), win = Scene.Make("cylindre_sol_win", 35, 0, 5);
+		GameObject fakewin = Scene.Make("cylindre_sol_fakewin", 135, 0, 5, Scene.Make("fakewin"));
+		fakewin.transform.parent.gameObject.With<Animation>().Clip("fall", 2);
+		ParticleSystem part = Scene.Make("pwin").With<ParticleSystem>();
+		part.tag = "pwin_lvl1";
+		GameObject transition = Scene.Make("transition");
+		Scene.Make("cr_windowdoor");
+		Engine.Frame(0.1f);
+		Assert.False(jumpr.gameObject.activeSelf);
+		Assert.Same(lab.maps[0], player.Map().material);
+		Assert.Equal(180, lab.array_wall_v[0, 0].Z());
+		Assert.True(lab.array_wall_v[2, 0].GetComponent<wall_s>().blocked_open);
+		Assert.False(lab.array_floor[1, 0].renderer.enabled || lab.array_floor[1, 0].collider.enabled);
+		Assert.True(lab.array_floor[1, 1].renderer.enabled);
+		Assert.False(transition.activeSelf);
+
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.red, m.Footprint());
+		Assert.Equal(new Vector3(5, 1, 5), player.transform.position);
+		Scene.Run(1.5f);
+		Vector3 p = player.transform.position;
+		Assert.Equal(new Vector3(7.5f, 2, 7.5f), new Vector3(p.x % 10, p.y, p.z % 10));
+		Assert.False((int)(p.x / 10) == 3 && (int)(p.z / 10) == 0 || (int)(p.x / 10) == 2 && (int)(p.z / 10) == 1);
+		Assert.Equal(45, player.transform.eulerAngles.y);
+
+		player.Go(35, 1, 5);
+		Engine.Frame(0.1f);
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.green, m.Footprint());
+		Assert.True(part.isPlaying && fakewin.transform.parent.animation.isPlaying && lab.win_audio.isPlaying && transition.activeSelf);
+		Assert.Equal(new Vector3(135, 1, 5), player.transform.position);
+		Assert.Equal("lab_nosolve", lab.lvl_part);
+
+		player.Go(135, -8, 5);
+		Engine.Frame(0.1f);
+		Assert.Equal(new Vector3(200, -13, 0), player.transform.position);
+		Assert.Equal("challenge_room", lab.lvl_part);
+		Assert.True(c_t.activeSelf && !c_l.activeSelf);
+		player.Go(200, -13, 13);
+		Engine.Frame(0.1f);
+		Assert.Equal(2, lab.chlg_part);
+		Assert.True(jumpr.gameObject.activeSelf);
+		player.Go(212, -13, 13);
+		Engine.Frame(0.1f);
+		Assert.Equal(3, lab.chlg_part);
+		player.Go(222, -13, 13);
+		Engine.Frame(0.1f);
+		Assert.Equal(4, lab.chlg_part);
+		Assert.True(lab.array_wall_h[1, 1].GetComponent<wall_s>().blocked_open && lab.array_wall_v[1, 2].GetComponent<wall_s>().blocked_open);
+
+		player.transform.parent = liftmark.transform;
+		lift.switch_a.GetComponent<vswitch_s>().current_state = "on";
+		Scene.Run(1);
+		Assert.Equal("challenge_room", lab.lvl_part);
+		Scene.Run(1);
+		Assert.Equal("lab", lab.lvl_part);
+		Assert.Null(player.transform.parent);
+		Assert.False(lift.enabled);
+		Assert.False(lab.array_wall_h[3, 0].GetComponent<wall_s>().blocked_closed);
+		Assert.True(c_l.activeSelf);
+	}
+
+	[Fact]
+	public void J06_challenge_room()
+	{
+		GameObject player = Scene.Player(0, -10, 0);
+		jumpr_s jumpr = Scene.Jumpr(20, 20);
+		lvl1_script lvl = Scene.Make("lvl1").With<lvl1_script>();
+		GameObject[] spots = { Scene.Make("spot_1"), Scene.Make("spot_2"), Scene.Make("spot_3") };
+		lvl.spot_1 = spots[0];
+		lvl.spot_2 = spots[1];
+		lvl.spot_3 = spots[2];
+		Scene.Make("door1", 0, 0, 10);
+		Scene.Make("door2", 10, 0, 0);
+		Scene.Make("door4", 20, 0, 0);
+		Engine.Frame(0.1f);
+		Assert.False(jumpr.gameObject.activeSelf);
+		Assert.Equal(jumpr_s.moves.to_spots, jumpr.Moves);
+		float[] xs = { 0, 12, 22 };
+		for (int n = 0; n < 3; n++)
+		{
+			player.Go(xs[n], -10, 12);
+			Engine.Frame(0.1f);
+			Assert.True(jumpr.gameObject.activeSelf);
+			Assert.Same(spots[n], jumpr.spot);
+		}
+	}
+}

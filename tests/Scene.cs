@@ -76,6 +76,15 @@ static class Scene
 		return s;
 	}
 
+	// What s_mapstate looks up: the device, the screen, the fade object.
+	public static s_mapstate MapState(this GameObject player)
+	{
+		Make("main(vraimodel)", parent: player.transform.FindChild("hand_origin").gameObject);
+		s_mapstate state = player.With<s_mapstate>();
+		state.fdinout = Make("fdinout", parent: player);
+		return state;
+	}
+
 	public static Renderer Map(this GameObject player) { return player.transform.FindChild("hand_origin/FBX_main/version003").renderer; }
 	public static Color Footprint(this map_screen m) { return m.transform.GetChild(0).renderer.material.color; }
 
