@@ -323,3 +323,98 @@ public class ChallengeTests : SceneTest
 		}
 	}
 }
+
+public class FloorsOnlyTests : SceneTest
+{
+	static lvl2floor_s Floor(string quarter, float x, float z, params int[] ids)
+	{
+		lvl2floor_s f = Scene.Box("floor_" + quarter, x, 0, z, 4, true, Scene.Make("floors", x, 0, z, Scene.Make(quarter, x, 0, z))).With<lvl2floor_s>();
+		f.id_0 = ids[0];
+		f.id_90 = ids[1];
+		f.id_180 = ids[2];
+		f.id_270 = ids[3];
+		return f;
+	}
+
+	[Fact]
+	public void J08_floors_only_labyrinth()
+	{
+		GameObject player = Scene.Player(15, 1, 35);
+		s_mapstate state = player.MapState();
+		map_screen m = Scene.MapScreen();
+		lab_floors_only lab = Scene.Lab<lab_floors_only>(4, 4);
+		jumpr_s jumpr = Scene.Jumpr(35, 35);
+		GameObject to_animate = Scene.Make("jpr_model");
+		to_animate.With<Animation>().Clip("Take 001", 1);
+		jumpr.gameObject.With<jumpr_sound_s>().to_animate = to_animate;
+		GameObject quarter = Floor("quarter", 15, 35, 3, 2, 2, 3).transform.parent.parent.gameObject;
+		quarter.With<BoxCollider>().size = new Vector3(10, 10, 10);
+		quarter.collider.isTrigger = true;
+		quarter.With<quarter_s>();
+		Scene.Make("piece", 15, 1, 35, quarter).With<Renderer>();
+		prop_s prop = Scene.Make("prop", parent: Scene.Make("props_container", parent: Scene.Make("quarter_root"))).With<prop_s>();
+		quarter.transform.parent = prop.transform.parent.parent;
+		prop.pos_90 = new Vector3(1, 0, 0);
+		prop.pos_180 = new Vector3(2, 0, 0);
+		prop.rot_90 = new Vector3(0, 90, 0);
+		prop.rot_180 = new Vector3(0, 180, 0);
+		Floor("quarter2", 35, 35, 6, 6, 6, 6);
+		lab.winquarter = quarter;
+		lab.winparticles = Scene.Make("confetti");
+		lab.winparticles.With<s_confettis_mp>().particles = new[] { Scene.Make("p").With<ParticleSystem>() };
+		lab.possiblewinfloors = new[] { Scene.Make("w0"), Scene.Make("w1"), Scene.Make("w2"), Scene.Make("w3") };
+		lab.wintunnels = new[] { Scene.Make("t0"), Scene.Make("t1"), Scene.Make("t2"), Scene.Make("t3") };
+		lab.lookupthings = new[] { Scene.Make("l0"), Scene.Make("l1") };
+		foreach (GameObject o in lab.wintunnels.Concat(lab.lookupthings)) o.SetActive(false);
+		lab.lhouses = new[] { Scene.Make("lighthouse") };
+		lab.lhouses[0].With<lighthouse_s>().enabled = false;
+		GameObject t23 = Scene.Make("T2-3");
+		Scene.Run(0.2f);
+		Assert.False(t23.activeSelf);
+		Assert.Equal(3, state.id);
+		Assert.Equal(3, jumpr.p_id);
+		Assert.Equal(6, jumpr.jumpr_id);
+
+		player.Go(15, 1, 20);
+		Scene.Run(0.3f);
+		Assert.Equal(0, quarter.transform.eulerAngles.y);
+		player.Turn(180);
+		Engine.Frame(0.1f);
+		int rot = (int)quarter.transform.eulerAngles.y;
+		Assert.Contains(rot, new[] { 90, 180 });
+		Assert.Equal(new Vector3(rot / 90, 0, 0), prop.transform.localPosition);
+		Assert.Equal(rot, prop.transform.eulerAngles.y);
+
+		player.Go(35, 1, 35);
+		Engine.Frame(0.1f);
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.red, m.Footprint());
+		Assert.Equal(new Vector3(-0.375f, 0.375f, 0), m.transform.GetChild(0).localPosition);
+		Scene.Run(1.2f);
+		Assert.Contains(lab.array_floor.Cast<GameObject>(), f => f.transform.position.x == player.transform.position.x && f.transform.position.z == player.transform.position.z);
+		Assert.False(to_animate.activeSelf);
+		to_animate.SetActive(true);
+		Scene.Press(KeyCode.J);
+		Assert.False(to_animate.activeSelf);
+		Assert.True(jumpr.needs_to_respawn);
+
+		player.Go(15, 1, 35);
+		Scene.Run(0.2f);
+		Assert.Equal(2, state.id);
+		Scene.Press(KeyCode.M);
+		Assert.Equal(Color.green, m.Footprint());
+		Assert.Equal(new Vector3(0.125f, 0.375f, 0), m.transform.GetChild(0).localPosition);
+		Assert.True(lab.winparticles.GetComponent<s_confettis_mp>().particles[0].isPlaying);
+		Assert.False(jumpr.gameObject.activeSelf);
+		Assert.True(lab.lookupthings[0].activeSelf && lab.lookupthings[1].activeSelf && t23.activeSelf);
+		Assert.Equal(28, lab.lhouses[0].transform.eulerAngles.y);
+		Engine.Frame(0.1f);
+		Assert.True(lab.possiblewinfloors.All(f => f.activeSelf));
+		Camera.main.transform.eulerAngles = new Vector3(320, 0, 0);
+		Engine.Frame(0.1f);
+		int won = rot / 90;
+		Assert.False(lab.possiblewinfloors[won].activeSelf);
+		Assert.True(lab.wintunnels[won == 1 ? 3 : 2].activeSelf);
+		Assert.True(prop.rigidbody.velocity.magnitude > 0);
+	}
+}
