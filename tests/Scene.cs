@@ -104,6 +104,7 @@ static class Scene
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject panel = Box("panel" + i, i * 5 - 2.5f, 2.5f, 0, 1, parent: mur);
+			panel.GetComponent<BoxCollider>().size = new Vector3(5, 1, 0.2f);
 			panel.tag = "wall";
 			panel.With<Renderer>();
 		}
