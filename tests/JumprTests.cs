@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -101,5 +102,87 @@ public class JumprTests : SceneTest
 		hold.With<stop_jumpr_if_inactive>().spot = Scene.Make("spot", p.x + 1, 0, p.z + 1);
 		Scene.Run(0.5f);
 		Assert.True(Vector3.Distance(new Vector3(p.x + 1, 1, p.z + 1), j.transform.position) < j.speed * 0.11f);
+	}
+}
+
+public class DeathTests : SceneTest
+{
+	class Level2 : Labyrinthe
+	{
+		public int teleports;
+		public override void tp_player() { teleports++; }
+	}
+
+	static string Playing(GameObject o) { return new[] { "avatar_jpr_death", "avatar_reset", "avatar_lower_map", "avatar_raise_map", "av_fadein" }.FirstOrDefault(n => o.animation[n].time > 0); }
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void J12_death_and_respawn(int level)
+	{
+		GameObject player = Scene.Player(1, 1, 1);
+		player.MapState();
+		foreach (string clip in new[] { "avatar_jpr_death", "avatar_reset", "avatar_lower_map", "avatar_raise_map", "av_fadein" }) player.animation.Clip(clip, 0.5f);
+		jumpr_s jumpr = Scene.Jumpr(5, 25);
+		jumpr.spot = Scene.Make("spot", 5, 0, 25);
+		jumpr.speed = 0;
+		Scene.Box("death_zone", 5, 1, 25, 3, true, jumpr.gameObject).With<trig_jpr_death>().seen_jumpr = new AudioClip { length = 1 };
+		GameObject tbg2 = Scene.Make("tbg2", 80, 0, 80), spawn = Scene.Make("death_spawn", 5, 0, -30);
+		s_respawn respawn;
+		Labyrinthe lab;
+		if (level == 1)
+		{
+			s_rspwn_lvl1 r = spawn.With<s_rspwn_lvl1>();
+			r.player = player;
+			r.jpr = jumpr.gameObject;
+			r.tbg2 = tbg2;
+			lab = Scene.Make("_game").With<script_5x5>();
+			lab.enabled = false;
+			r.game = lab.gameObject;
+			respawn = r;
+		}
+		else
+		{
+			s_rspwn_lvl2 r = spawn.With<s_rspwn_lvl2>();
+			lab = Scene.Lab<Level2>(4, 4);
+			r.player = player;
+			r.game = lab.gameObject;
+			respawn = r;
+		}
+		Scene.Run(0.2f);
+		jumpr.is_activated = false;
+		player.Go(5, 1, 24);
+		Scene.Run(0.2f);
+		Assert.False(player.GetComponent<s_mapstate>().dead);
+		player.Go(1, 1, 1);
+		Scene.Run(0.2f);
+		jumpr.is_activated = true;
+		player.Go(5, 1, 24);
+		Engine.Frame(0.1f);
+		Assert.True(player.GetComponent<s_mapstate>().dead);
+		Assert.Equal("avatar_jpr_death", Playing(player));
+		Assert.NotNull(GameObject.Find("One shot audio"));
+		Scene.Run(0.6f);
+		Assert.Equal(new Vector3(5, 3, -30), player.transform.position);
+		Assert.Equal("avatar_reset", Playing(player));
+		Assert.True(respawn.countdown_started);
+		Scene.Run(1.1f);
+		Assert.Equal(level == 1 ? "avatar_lower_map" : "avatar_raise_map", Playing(player));
+		Assert.True(player.GetComponent<s_mapstate>().dead);
+		Scene.Run(1);
+		Assert.Equal("av_fadein", Playing(player));
+		Assert.False(player.GetComponent<s_mapstate>().dead);
+		if (level == 1)
+		{
+			Assert.Equal(tbg2.transform.position, player.transform.position);
+			Assert.Equal(new Vector3(5, 1, 25), jumpr.transform.position);
+			Assert.False(jumpr.gameObject.activeSelf || jumpr.is_activated);
+			Assert.Equal(1, ((script_5x5)lab).chlg_part);
+		}
+		else
+		{
+			Assert.Equal(1, ((Level2)lab).teleports);
+			Assert.Contains(lab.array_floor.Cast<GameObject>(), f => f.transform.position.x == jumpr.transform.position.x && f.transform.position.z == jumpr.transform.position.z);
+		}
 	}
 }

@@ -17,6 +17,9 @@ namespace UnityEngine
 		public float time;
 		public AnimationClip clip;
 		internal bool playing;
+
+		// A state that stops is rewound.
+		internal void Stop() { playing = false; time = 0; }
 	}
 
 	public class Animation : Behaviour
@@ -49,7 +52,7 @@ namespace UnityEngine
 		{
 			AnimationState state = this[name];
 			if (state == null) return false;
-			foreach (AnimationState s in states.Values) if (s != state) s.playing = false;
+			foreach (AnimationState s in states.Values) if (s != state) s.Stop();
 			if (!state.playing) state.time = 0;
 			state.playing = true;
 			return true;
@@ -61,7 +64,7 @@ namespace UnityEngine
 			{
 				if (!s.playing) continue;
 				s.time += s.speed * dt;
-				if (wrapMode == WrapMode.Default && (s.time > s.clip.length || s.time < 0)) s.playing = false;
+				if (wrapMode == WrapMode.Default && (s.time > s.clip.length || s.time < 0)) s.Stop();
 			}
 		}
 	}
