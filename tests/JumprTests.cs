@@ -107,12 +107,6 @@ public class JumprTests : SceneTest
 
 public class DeathTests : SceneTest
 {
-	class Level2 : Labyrinthe
-	{
-		public int teleports;
-		public override void tp_player() { teleports++; }
-	}
-
 	static string Playing(GameObject o) { return new[] { "avatar_jpr_death", "avatar_reset", "avatar_lower_map", "avatar_raise_map", "av_fadein" }.FirstOrDefault(n => o.animation[n].time > 0); }
 
 	[Theory]
@@ -144,7 +138,7 @@ public class DeathTests : SceneTest
 		else
 		{
 			s_rspwn_lvl2 r = spawn.With<s_rspwn_lvl2>();
-			lab = Scene.Lab<Level2>(4, 4);
+			lab = Scene.Lab<CountingLab>(4, 4);
 			r.player = player;
 			r.game = lab.gameObject;
 			respawn = r;
@@ -181,7 +175,7 @@ public class DeathTests : SceneTest
 		}
 		else
 		{
-			Assert.Equal(1, ((Level2)lab).teleports);
+			Assert.Equal(1, ((CountingLab)lab).teleports);
 			Assert.Contains(lab.array_floor.Cast<GameObject>(), f => f.transform.position.x == jumpr.transform.position.x && f.transform.position.z == jumpr.transform.position.z);
 		}
 	}

@@ -85,6 +85,8 @@ static class Scene
 		return state;
 	}
 
+	public static GameObject Cam { get { return Camera.main.gameObject; } }
+
 	public static Renderer Map(this GameObject player) { return player.transform.FindChild("hand_origin/FBX_main/version003").renderer; }
 	public static Color Footprint(this map_screen m) { return m.transform.GetChild(0).renderer.material.color; }
 
@@ -149,6 +151,13 @@ static class Scene
 	public static void Go(this GameObject o, float x, float y, float z) { o.transform.position = new Vector3(x, y, z); }
 	public static void Turn(this GameObject o, float y) { o.transform.eulerAngles = new Vector3(0, y, 0); }
 	public static float Z(this GameObject wall) { return wall.transform.eulerAngles.z; }
+}
+
+// A level whose tp_player only counts its calls, for the scripts that call it.
+public class CountingLab : Labyrinthe
+{
+	public int teleports;
+	public override void tp_player() { teleports++; }
 }
 
 // Each test starts from an empty scene.
