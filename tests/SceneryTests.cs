@@ -94,4 +94,110 @@ public class SceneryTests : SceneTest
 			Assert.Equal(yaw == 200 ? Color.red : Color.green, mark.transform.GetChild(0).renderer.material.color);
 		}
 	}
+
+	// A trigger around (x, z) with a seen-or-not child.
+	static GameObject Zone(string name, float x, float z)
+	{
+		GameObject o = Scene.Box(name, x, 1, z, 4, true);
+		Scene.Make("part", x, 1, z, o).With<Renderer>();
+		return o;
+	}
+
+	[Fact]
+	public void J17_scenery_that_moves_unseen()
+	{
+		GameObject player = Scene.Player(0, 1, 0);
+		grand_mur_s mur = Zone("grand_mur", 0, 10).With<grand_mur_s>();
+		Scene.Box("jpr_zone", 0, 1, -30, 4, true, Zone("grand_mur_2", 0, -30)).With<s_trig_jpr_grandmur>();
+		lvl1_props_s props = Zone("props", 0, 20).With<lvl1_props_s>();
+		props.pos_1 = new Vector3(0, 0, -20);
+		props.pos_2 = new Vector3(0, 0, 40);
+		props.rot_2 = new Vector3(0, 90, 0);
+		props.pos_3 = props.pos_4 = new Vector3(0, 0, -30);
+		Octagon_lab oct = Scene.Make("lab").With<Octagon_lab>();
+		oct.rotate_treshold = 5;
+		Zone("shape", 0, 60).transform.parent = Scene.Make("octogone_small", 0, 0, 60).transform;
+		wall_h wh = Scene.Make("wall_h", 0, 0, 50).With<wall_h>();
+		wall_v wv = Scene.Make("wall_v", 50, 0, 0).With<wall_v>();
+		wh.min = wv.min = 10;
+		wh.max = wv.max = 40;
+		wh.p_dist_min_to_move = wv.p_dist_min_to_move = 20;
+		L_room_s room = Scene.Make("L_room").With<L_room_s>();
+		room.py_lim = 5;
+		lvl_tourne_s tourne = Scene.Make("tourne").With<lvl_tourne_s>();
+		tourne.speed_y = 90;
+		GameObject jumpr = Scene.Box("jumpr", 0, 1, -30, 1);
+		jumpr.tag = "jumpr";
+		Engine.Frame(0.5f);
+		Engine.Frame(0);
+		Assert.Equal(180, GameObject.Find("grand_mur_2").Z());
+		Object.Destroy(jumpr);
+		Assert.Equal(45, tourne.transform.eulerAngles.y, 0.01f);
+		Assert.Equal(new Vector3(0, -0.13f, -20.5f), room.transform.position);
+		Assert.Equal(50, wh.transform.position.z);
+
+		foreach (Component c in new Component[] { mur, props })
+		{
+			float z = c.transform.position.z;
+			player.Turn(0);
+			player.Go(0, 1, z);
+			Scene.Run(0.2f);
+			player.Go(0, 1, z - 8);
+			Scene.Run(0.2f);
+			Assert.Equal(new Vector3(0, 1, z), c.transform.position);
+			Assert.Equal(0, c.transform.eulerAngles.z);
+			player.Turn(180);
+			Scene.Run(0.2f);
+		}
+		Assert.Equal(180, mur.transform.eulerAngles.z);
+		Assert.Equal(props.pos_2, props.transform.localPosition);
+		Assert.Equal(90, props.transform.eulerAngles.y);
+		Transform octogone = GameObject.Find("octogone_small").transform;
+		for (int n = 0; n < 6 && octogone.eulerAngles.y == 0; n++)
+		{
+			player.Go(0, 1, 60);
+			Scene.Run(0.2f);
+			player.Go(0, 1, 52);
+			Scene.Run(0.2f);
+		}
+		Assert.Equal(180, octogone.eulerAngles.y);
+		Assert.InRange(wh.transform.position.z, 10, 40);
+		player.Go(0, 10, 0);
+		player.Turn(270);
+		Engine.Frame(0.1f);
+		Assert.InRange(wv.transform.position.x, 10, 40);
+		Assert.Equal(new Vector3(-5.61f, 9.6f, -25.99f), room.transform.position);
+		Assert.Equal(new Vector3(1, 1, 1), room.transform.localScale);
+	}
+
+	[Fact]
+	public void J18_walls_that_follow_walls()
+	{
+		GameObject one = Scene.Make("one"), another = Scene.Make("another", 10, 0, 0), porte = Scene.Make("porte"), side = Scene.Make("side");
+		side.transform.localScale = new Vector3(10, 6, 1);
+		wall_adjust_scale wall = Scene.Make("wall").With<wall_adjust_scale>();
+		wall.transform.localScale = new Vector3(5, 2, 1);
+		wall.one_ref_wall = one;
+		wall.another_ref_wall = another;
+		floor_ceil_adjust floor = Scene.Make("floor").With<floor_ceil_adjust>(), ceil = Scene.Make("ceil", 0, 6, 0).With<floor_ceil_adjust>();
+		floor.transform.localScale = ceil.transform.localScale = new Vector3(1, 1, 20);
+		floor.ref_wall = ceil.ref_wall = side;
+		ceil.ceiling = true;
+		wall_t_s tunnel = Scene.Make("tunnel").With<wall_t_s>();
+		Engine.Frame(0.1f);
+		another.Go(20, 0, 0);
+		side.transform.localScale = new Vector3(15, 8, 1);
+		side.Go(0, 0, 7);
+		tunnel.open = true;
+		Engine.Frame(0.1f);
+		Assert.Equal(new Vector3(10, 4, 1), wall.transform.localScale);
+		Assert.Equal(10, wall.transform.position.x);
+		Assert.Equal(new Vector3(1, 1, 30), floor.transform.localScale);
+		Assert.Equal(new Vector3(0, 0, 7), floor.transform.position);
+		Assert.Equal(new Vector3(0, 8, 7), ceil.transform.position);
+		Assert.False(porte.activeSelf);
+		tunnel.open = false;
+		Engine.Frame(0.1f);
+		Assert.True(porte.activeSelf);
+	}
 }
