@@ -5,13 +5,6 @@ using Xunit;
 
 public class DeviceTests : SceneTest
 {
-	static GameObject Animated(string name, float length = 1)
-	{
-		GameObject o = Scene.Make(name);
-		o.With<Animation>().Clip(name, length);
-		return o;
-	}
-
 	[Fact]
 	public void J13_map_device()
 	{
@@ -25,18 +18,18 @@ public class DeviceTests : SceneTest
 		take.to_disappear = Scene.Make("map_on_table");
 		take.conf = Scene.Make("conf");
 		take.conf.With<s_confettis_mp>().particles = new[] { Scene.Make("p").With<ParticleSystem>() };
-		take.to_animate_after_use = Animated("door_a");
-		take.to_animate_2 = Animated("door_b");
+		take.to_animate_after_use = Scene.Animated("door_a");
+		take.to_animate_2 = Scene.Animated("door_b");
 		take.newmap = new Material();
 		trig_panotr_tourne pano = Scene.Box("pano", 0, 1, 10, 2, true).With<trig_panotr_tourne>();
 		pano.tmap = take.gameObject;
-		pano.ptr = Animated("ptr");
-		pano.nextmazedoor = Animated("nextmazedoor");
+		pano.ptr = Scene.Animated("ptr");
+		pano.nextmazedoor = Scene.Animated("nextmazedoor");
 		s_dropmap drop = Scene.Box("dropmap", 0, 1, 40, 2, true).With<s_dropmap>();
 		drop.gameObject.With<Animation>().Clip("drop", 1);
 		drop.to_appear = Scene.Make("map_on_stand");
 		drop.pointlight = Scene.Make("pointlight");
-		drop.to_animate_after_use = Animated("door_c");
+		drop.to_animate_after_use = Scene.Animated("door_c");
 		hand_behavior hand = Scene.Make("hand").With<hand_behavior>();
 		Scene.Run(0.2f);
 		Assert.False(GameObject.Find("version003") || GameObject.Find("main(vraimodel)") || drop.to_appear.activeSelf);
@@ -156,7 +149,7 @@ public class DeviceTests : SceneTest
 		a.enabled = false;
 		Scene.Box("eyes_trigger", 0, 1, -10, 2, true).With<cr2_activate_eyes>().switches = new[] { a.gameObject };
 		cr2_OPENFINALDOOR final = Scene.Box("final_trigger", 0, 1, -20, 2, true).With<cr2_OPENFINALDOOR>();
-		final.FINALDOOR = Animated("FINALDOOR");
+		final.FINALDOOR = Scene.Animated("FINALDOOR");
 		player.Go(0, 1, -10);
 		Engine.Frame(0.1f);
 		Assert.True(a.enabled);

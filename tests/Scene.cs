@@ -41,6 +41,14 @@ static class Scene
 		return clip;
 	}
 
+	// An object whose Animation holds one clip, its default.
+	public static GameObject Animated(string name, string clip = null, float length = 1)
+	{
+		GameObject o = Make(name);
+		o.With<Animation>().Clip(clip ?? name, length);
+		return o;
+	}
+
 	public static AudioSource Sound(this GameObject o, float length = 0.5f)
 	{
 		AudioSource a = o.With<AudioSource>();

@@ -7,13 +7,6 @@ public class TriggerTests : SceneTest
 {
 	static T Trigger<T>(float z, float x = 0) where T : Component, new() { return Scene.Box(typeof(T).Name, x, 1, z, 2, true).With<T>(); }
 
-	static GameObject Animated(string name, string clip, float length = 0.5f)
-	{
-		GameObject o = Scene.Make(name);
-		o.With<Animation>().Clip(clip, length);
-		return o;
-	}
-
 	[Fact]
 	public void J19_scene_changes()
 	{
@@ -22,7 +15,7 @@ public class TriggerTests : SceneTest
 		Trigger<script_change_scene>(10).SceneToLoad = 3;
 		Trigger<tuto2_trig_av_fall>(20);
 		trig_ferme_porte_tr1 porte = Trigger<trig_ferme_porte_tr1>(30);
-		porte.to_animate = Animated("porte", "porte_nextmaze2");
+		porte.to_animate = Scene.Animated("porte", "porte_nextmaze2", 0.5f);
 		porte.collider_dontleave = Scene.Make("dontleave");
 		porte.collider_dontleave.SetActive(false);
 		porte.soundclosed = Scene.Make("closed").Sound(0.5f);
@@ -44,7 +37,7 @@ public class TriggerTests : SceneTest
 		Scene.Run(0.5f);
 		Assert.Equal(7, Application.loadedLevel);
 
-		GameObject end = Animated("end", "credits");
+		GameObject end = Scene.Animated("end", "credits", 0.5f);
 		end.With<s_endscene_switch>().switch_to_scene = 9;
 		end.animation.Play();
 		Scene.Run(0.3f);
@@ -131,7 +124,7 @@ public class TriggerTests : SceneTest
 		lerp.only_if_hasmap = !position;
 		lerp.next_avatar = Scene.Make("next_avatar");
 		lerp.next_avatar.SetActive(false);
-		lerp.to_animate_after = Animated("after", "after", 2);
+		lerp.to_animate_after = Scene.Animated("after", "after", 2);
 		player.Go(0, 1, 10);
 		Scene.Run(0.5f);
 		Assert.Equal(10, player.transform.position.z);
@@ -153,7 +146,7 @@ public class TriggerTests : SceneTest
 	[Fact]
 	public void J22_wardrobe()
 	{
-		GameObject wardrobe = Animated("armoire", "Take 001", 2);
+		GameObject wardrobe = Scene.Animated("armoire", "Take 001", 2);
 		GameObject door = Scene.Make("door", 1, 2, 3, wardrobe);
 		armoire_s armoire = wardrobe.With<armoire_s>();
 		armoire.sound_open = new AudioClip { length = 0.5f };
@@ -208,7 +201,7 @@ public class TriggerTests : SceneTest
 		Walk(1, 0.3f);
 		Assert.Equal(1, wind.audio.volume);
 
-		GameObject anim = Animated("anim", "move", 1), once = Animated("once", "move", 1);
+		GameObject anim = Scene.Animated("anim", "move", 1), once = Scene.Animated("once", "move", 1);
 		anim.Sound(5);
 		once.Sound(0.8f);
 		anim.With<s_soundforanim>();
