@@ -117,8 +117,8 @@ public class SceneryTests : SceneTest
 		Octagon_lab oct = Scene.Make("lab").With<Octagon_lab>();
 		oct.rotate_treshold = 5;
 		Zone("shape", 0, 60).transform.parent = Scene.Make("octogone_small", 0, 0, 60).transform;
-		wall_h wh = Scene.Make("wall_h", 0, 0, 50).With<wall_h>();
-		wall_v wv = Scene.Make("wall_v", 50, 0, 0).With<wall_v>();
+		wall_h wh = Scene.Make("wall_h", 0, 0, 35).With<wall_h>();
+		wall_v wv = Scene.Make("wall_v", 35, 0, 0).With<wall_v>();
 		wh.min = wv.min = 10;
 		wh.max = wv.max = 40;
 		wh.p_dist_min_to_move = wv.p_dist_min_to_move = 20;
@@ -134,7 +134,7 @@ public class SceneryTests : SceneTest
 		Object.Destroy(jumpr);
 		Assert.Equal(45, tourne.transform.eulerAngles.y, 0.01f);
 		Assert.Equal(new Vector3(0, -0.13f, -20.5f), room.transform.position);
-		Assert.Equal(50, wh.transform.position.z);
+		Assert.Equal(35, wh.transform.position.z);
 
 		foreach (Component c in new Component[] { mur, props })
 		{
@@ -162,10 +162,12 @@ public class SceneryTests : SceneTest
 		}
 		Assert.Equal(180, octogone.eulerAngles.y);
 		Assert.InRange(wh.transform.position.z, 10, 40);
+		Assert.NotEqual(35, wh.transform.position.z);
 		player.Go(0, 10, 0);
 		player.Turn(270);
 		Engine.Frame(0.1f);
 		Assert.InRange(wv.transform.position.x, 10, 40);
+		Assert.NotEqual(35, wv.transform.position.x);
 		Assert.Equal(new Vector3(-5.61f, 9.6f, -25.99f), room.transform.position);
 		Assert.Equal(new Vector3(1, 1, 1), room.transform.localScale);
 	}
