@@ -116,6 +116,7 @@ public class TriggerTests : SceneTest
 		s_mapstate state = player.MapState();
 		state.has_map = position;
 		MouseLook look = Scene.Cam.With<MouseLook>();
+		Scene.Cam.transform.eulerAngles = new Vector3(20, 30, 0);
 		lerpto lerp = Trigger<lerpto>(10);
 		lerp.t = Scene.Make("t", 0, 1, 20);
 		lerp.t.Turn(90);
@@ -137,6 +138,7 @@ public class TriggerTests : SceneTest
 		Assert.Equal(position, look.enabled);
 		if (position) Assert.Equal(30, player.transform.eulerAngles.y, 0.01f);
 		else Assert.InRange(player.transform.eulerAngles.y, 50, 80);
+		Assert.Equal(position, Scene.Cam.transform.eulerAngles.x > 15);
 		Scene.Run(0.6f);
 		Assert.False(player.activeSelf || lerp.gameObject.activeSelf);
 		Assert.True(lerp.next_avatar.activeSelf && lerp.to_animate_after.animation.isPlaying);
