@@ -14,7 +14,7 @@ static class Scene
 		return o;
 	}
 
-	public static T With<T>(this GameObject o) where T : Component, new() { o.AddComponent<T>(); return o.GetComponent<T>(); }
+	public static T With<T>(this GameObject o) where T : Component, new() { return o.AddComponent<T>(); }
 
 	public static GameObject Box(string name, float x, float y, float z, float size = 1, bool trigger = false, GameObject parent = null)
 	{
