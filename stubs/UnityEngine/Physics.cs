@@ -65,7 +65,6 @@ namespace UnityEngine
 		public Collider collider;
 		public float distance;
 		public Vector3 point;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
