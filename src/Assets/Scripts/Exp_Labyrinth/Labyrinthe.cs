@@ -765,6 +765,7 @@ public class Labyrinthe : MonoBehaviour {
 				floor.renderer.material.color = new Color(baseRed_HMap, baseGreen_HMap, baseBlue_HMap);
 				if(timer_salles[i, j] != 0)
 				{
+					
 					textmesh[i,j] = (TextMesh) Instantiate(hm_txt);
 					textmesh[i,j].text = ((int)timer_salles[i,j]) + "s (" + ((int)relative_total_timer) + "%)";
 					textmesh[i,j].transform.position = new Vector3(array_floor[i,j].transform.position.x - 5, 20, array_floor[i,j].transform.position.z);
