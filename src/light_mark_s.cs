@@ -15,7 +15,6 @@ public class light_mark_s : MonoBehaviour {
 	}
 	public void check_lighthouse_rotation() { // Called by the labyrinth at every frame.
 		float rot = lighthouse.transform.rotation.eulerAngles.y;
-		transform.FindChild("ballon").renderer.material.color = ballon_color;
 		if (bound_1 < bound_2) {
 			if (rot > bound_1 && rot < bound_2) {
 				if (ballon_color != color_when_lit) {ballon_color = color_when_lit;}
@@ -32,6 +31,7 @@ public class light_mark_s : MonoBehaviour {
 				if (ballon_color != initial_color ) {ballon_color = initial_color;}
 			}
 		}	
+		transform.FindChild("ballon").renderer.material.color = ballon_color;
 	}
 	void Update () {
 	

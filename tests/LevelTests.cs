@@ -215,7 +215,7 @@ public class ChallengeTests : SceneTest
 	[Fact]
 	public void J05_level_1_labyrinth()
 	{
-		GameObject player = Scene.Player(5, 1, 5);
+		GameObject player = Scene.Player(5, 1, -20);
 		map_screen m = Scene.MapScreen();
 		script_5x5 lab = Scene.Lab<script_5x5>(5, 5);
 		lab.maps = new[] { new Material() };
@@ -251,6 +251,8 @@ public class ChallengeTests : SceneTest
 		Assert.True(lab.array_floor[1, 1].renderer.enabled);
 		Assert.False(transition.activeSelf);
 
+		player.Go(5, 1, 5);
+		Engine.Frame(0.1f);
 		Scene.Press(KeyCode.M);
 		Assert.Equal(Color.red, m.Footprint());
 		Assert.Equal(new Vector3(5, 1, 5), player.transform.position);

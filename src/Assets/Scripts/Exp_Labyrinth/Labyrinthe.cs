@@ -898,7 +898,6 @@ public class Labyrinthe : MonoBehaviour {
 		active_timer = "not_moving";
 		elapsed_not_moving += Time.deltaTime;
 		}
-		timer_salles[player_i, player_j] += Time.deltaTime;
 	}
 
 	private void make_move_think_chain()
@@ -965,6 +964,7 @@ public class Labyrinthe : MonoBehaviour {
 			{
 				Track_time();
 				Check_player_position();
+				timer_salles[player_i, player_j] += Time.deltaTime;
 				make_move_think_chain();
 			}
 		}		
