@@ -99,9 +99,11 @@ public class JumprTests : SceneTest
 		Input.SetAxis("Vertical", 0);
 		j.lvl2_respawn = j.is_activated = false;
 		GameObject hold = Scene.Box("hold", p.x, 1, p.z, 4, true);
+		hold.layer = 2;
 		hold.With<stop_jumpr_if_inactive>().spot = Scene.Make("spot", p.x + 1, 0, p.z + 1);
 		Scene.Run(0.5f);
-		Assert.True(Vector3.Distance(new Vector3(p.x + 1, 1, p.z + 1), j.transform.position) < j.speed * 0.11f);
+		// Seen through its stop zone (Ignore Raycast), the held jumpr stands still on the spot.
+		Assert.Equal(new Vector3(p.x + 1, 1, p.z + 1), j.transform.position);
 	}
 }
 
@@ -138,7 +140,14 @@ public class DeathTests : SceneTest
 		else
 		{
 			s_rspwn_lvl2 r = spawn.With<s_rspwn_lvl2>();
-			lab = Scene.Lab<CountingLab>(4, 4);
+			lab_floors_only floors = Scene.Lab<lab_floors_only>(4, 4);
+			GameObject quarters = Scene.Make("quarters");
+			Scene.Make("props_container", parent: quarters);
+			floors.winquarter = Scene.Make("quarter", parent: quarters);
+			Scene.Make("T2-3");
+			Scene.MapScreen();
+			jumpr.gameObject.With<jumpr_sound_s>().to_animate = Scene.Animated("jpr_model", "Take 001");
+			lab = floors;
 			r.player = player;
 			r.game = lab.gameObject;
 			respawn = r;
@@ -175,8 +184,9 @@ public class DeathTests : SceneTest
 		}
 		else
 		{
-			Assert.Equal(1, ((CountingLab)lab).teleports);
-			Assert.Contains(lab.array_floor.Cast<GameObject>(), f => f.transform.position.x == jumpr.transform.position.x && f.transform.position.z == jumpr.transform.position.z);
+			foreach (GameObject o in new[] { player, jumpr.gameObject })
+				Assert.Contains(lab.array_floor.Cast<GameObject>(), f => f.transform.position.x == o.transform.position.x && f.transform.position.z == o.transform.position.z);
+			Assert.Equal(45, player.transform.eulerAngles.y);
 		}
 	}
 }

@@ -114,7 +114,7 @@ static class Scene
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject panel = Box("panel" + i, i * 5 - 2.5f, 2.5f, 0, 1, parent: mur);
-			panel.GetComponent<BoxCollider>().size = new Vector3(5, 1, 0.2f);
+			panel.GetComponent<BoxCollider>().size = new Vector3(5, 6, 0.2f);
 			panel.tag = "wall";
 			panel.With<Renderer>();
 		}
@@ -159,13 +159,6 @@ static class Scene
 	public static void Go(this GameObject o, float x, float y, float z) { o.transform.position = new Vector3(x, y, z); }
 	public static void Turn(this GameObject o, float y) { o.transform.eulerAngles = new Vector3(0, y, 0); }
 	public static float Z(this GameObject wall) { return wall.transform.eulerAngles.z; }
-}
-
-// A level whose tp_player only counts its calls, for the scripts that call it.
-public class CountingLab : Labyrinthe
-{
-	public int teleports;
-	public override void tp_player() { teleports++; }
 }
 
 // Each test starts from an empty scene.

@@ -8,7 +8,9 @@ public class SceneryTests : SceneTest
 	public void J15_lifts_and_platforms()
 	{
 		GameObject player = Scene.Player(0, 1, 0);
-		lift_s lift = Scene.Box("lift", 0, 0, 0, 3, true).With<lift_s>();
+		lift_s lift = Scene.Box("lift", 0, 0, 0, 1, true).With<lift_s>();
+		lift.transform.localScale = new Vector3(4, 0.5f, 4);
+		lift.GetComponent<BoxCollider>().size = new Vector3(1, 6, 1);
 		lift.lift_up_to = 5;
 		lift.speed = 2;
 		GameObject platform = Scene.Box("platform", 20, 0, 0, 3, true);
@@ -17,6 +19,7 @@ public class SceneryTests : SceneTest
 		Assert.True(lift.is_up);
 		Assert.Equal(5, lift.transform.position.y);
 		Assert.Equal(6, player.transform.position.y, 0.01f);
+		Assert.Equal(7.5f, Scene.Cam.transform.position.y, 0.01f);
 		player.Go(10, 6, 0);
 		Scene.Run(3);
 		Assert.Null(player.transform.parent);
@@ -47,20 +50,19 @@ public class SceneryTests : SceneTest
 	[Fact]
 	public void J16_lighthouses()
 	{
-		GameObject player = Scene.Player(5, 1, 5);
-		CountingLab lab = Scene.Lab<CountingLab>(4, 4);
+		GameObject player = Scene.Player(5, 2, 45);
+		lvl_preprod_script lab = Scene.Lab<lvl_preprod_script>(4, 4);
+		Scene.Make("lift", 200, 2.5f, 200, Scene.Make("LDpreprod")).With<lift_s>();
+		Scene.Make("toboggan_preprod", 0, 1.5f, 0, Scene.Make("LDpreprod2"));
 		ParticleSystem blind = Scene.Make("particle_blind_avatar", parent: Scene.Cam).With<ParticleSystem>();
 		ParticleSystem fp = Scene.Make("particle_blind_avatar", parent: Scene.Make("fpcamera")).With<ParticleSystem>();
 		lighthouse_s beam = Lighthouse("lighthouse", 5, 60, 90);
-		beam.tp_to_spot = true;
-		beam.spot = Scene.Make("spot", 100, 1, 100);
-		lighthouse_s turning = Lighthouse("turning", 100, -100, 0);
+		lighthouse_s turning = Lighthouse("lighthouse_2", 100, -100, 0);
 		turning.RotationSpeed = 90;
 		lighthouse_move_s mover = Scene.Make("mover", 35, 0, 15).With<lighthouse_move_s>();
 		mover.speed = 10;
 		player.Turn(180);
 		Engine.Frame(0.1f);
-		lab.open_all(lab.array_wall_h);
 		Assert.Equal(9, turning.transform.eulerAngles.y, 0.01f);
 		foreach (float[] p in new[] { new float[] { 15, 15 }, new float[] { 15, 35 }, new float[] { 35, 35 }, new float[] { 35, 15 } })
 		{
@@ -71,12 +73,21 @@ public class SceneryTests : SceneTest
 		Assert.False(blind.isPlaying);
 		Assert.Same(lab, beam.labyrinthe);
 
+		// Below the toboggan the level is in its conveyor room, where its tp_player puts the player.
+		player.Go(5, 1, 45);
 		player.Turn(0);
 		Scene.Run(0.8f);
 		Assert.False(blind.isPlaying);
 		Scene.Run(0.5f);
 		Assert.True(blind.isPlaying && fp.isPlaying);
-		Assert.Equal(1, lab.teleports);
+		Vector3 at = player.transform.position;
+		Assert.True(at.x >= 9 && at.x <= 26 && at.y == -8.05f && at.z >= -30 && at.z <= -27);
+
+		beam.tp_to_spot = true;
+		beam.spot = Scene.Make("spot", 100, 1, 100);
+		player.Go(5, 1, 45);
+		player.Turn(0);
+		Scene.Run(7);
 		Assert.Equal(new Vector3(100, 1, 100), player.transform.position);
 
 		light_mark_s mark = Scene.Make("mark").With<light_mark_s>();
@@ -89,7 +100,6 @@ public class SceneryTests : SceneTest
 		foreach (float yaw in new float[] { 10, 200, 310 })
 		{
 			turning.transform.eulerAngles = new Vector3(0, yaw, 0);
-			mark.check_lighthouse_rotation();
 			mark.check_lighthouse_rotation();
 			Assert.Equal(yaw == 200 ? Color.red : Color.green, mark.transform.GetChild(0).renderer.material.color);
 		}

@@ -222,9 +222,12 @@ namespace UnityEngine
 			{
 				Vector3 p = position;
 				Quaternion r = rotation;
+				Vector3 s = lossyScale;
 				if (parent_transform != null) parent_transform.children.Remove(this);
 				parent_transform = value;
 				if (value != null) value.children.Add(this);
+				Vector3 ps = value == null ? new Vector3(1, 1, 1) : value.lossyScale;
+				localScale = new Vector3(s.x / ps.x, s.y / ps.y, s.z / ps.z);
 				position = p;
 				rotation = r;
 			}

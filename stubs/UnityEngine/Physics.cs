@@ -82,7 +82,7 @@ namespace UnityEngine
 			return hit.collider != null;
 		}
 
-		// Every enabled collider of an active object whose bounds (grown by radius) the ray enters within max;
+		// Every enabled collider of an active object not on layer 2 (Ignore Raycast) whose bounds (grown by radius) the ray enters within max;
 		// a box that holds the origin is not hit.
 		static List<RaycastHit> Cast(Ray ray, float max, float radius)
 		{
@@ -91,7 +91,7 @@ namespace UnityEngine
 				foreach (Component c in o.components)
 				{
 					Collider col = c as Collider;
-					if (col == null || !col.enabled) continue;
+					if (col == null || !col.enabled || o.layer == 2) continue;
 					Bounds b = col.bounds;
 					Vector3 lo = b.min - new Vector3(radius, radius, radius), hi = b.max + new Vector3(radius, radius, radius);
 					float enter = 0, exit = float.PositiveInfinity;
