@@ -42,7 +42,7 @@ public class wall_s : MonoBehaviour {
 			}
 		}
 		if (needs_to_close_asap) {
-			if ((int)transform.rotation.eulerAngles.z == 180) {
+			if (Mathf.RoundToInt(transform.rotation.eulerAngles.z) == 180) {
 				if (!transform.GetChild(0).transform.GetChild(0).renderer.isVisible && !transform.GetChild(0).transform.GetChild(1).renderer.isVisible) {
 					transform.rotation = Quaternion.Euler(new Vector3(0,transform.rotation.eulerAngles.y,0));
 					needs_to_close_asap = false;

@@ -54,5 +54,15 @@ public class LabyrinthTests : SceneTest
 		Assert.Equal(180, ahead.Z());
 		Engine.Frame(0.1f);
 		Assert.False(ahead.transform.GetChild(0).GetChild(0).gameObject.activeSelf);
+		ahead.GetComponent<wall_s>().blocked_open = false;
+		ahead.GetComponent<wall_s>().blocked_closed = true;
+		ahead.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 179.99f));
+		Engine.Frame(0.1f);
+		Assert.Equal(0, ahead.Z());
+
+		Labyrinthe far = Scene.Lab<Labyrinthe>(1, 1, ceiling: true);
+		far.transform.position = new Vector3(100, 10, 100);
+		Engine.Frame(0.1f);
+		Assert.Equal(far.array_floor[0, 0].transform.position + new Vector3(0, 2.5f, 0), far.array_ceiling[0, 0].transform.position);
 	}
 }

@@ -371,6 +371,7 @@ public class FloorsOnlyTests : SceneTest
 		lab.lhouses = new[] { Scene.Make("lighthouse") };
 		lab.lhouses[0].With<lighthouse_s>().enabled = false;
 		GameObject t23 = Scene.Make("T2-3");
+		quarter.Turn(-0.01f);
 		Scene.Run(0.2f);
 		Assert.False(t23.activeSelf);
 		Assert.Equal(3, state.id);
@@ -379,10 +380,10 @@ public class FloorsOnlyTests : SceneTest
 
 		player.Go(15, 1, 20);
 		Scene.Run(0.3f);
-		Assert.Equal(0, quarter.transform.eulerAngles.y);
+		Assert.Equal(359.99f, quarter.transform.eulerAngles.y, 3);
 		player.Turn(180);
 		Engine.Frame(0.1f);
-		int rot = (int)quarter.transform.eulerAngles.y;
+		int rot = Mathf.RoundToInt(quarter.transform.eulerAngles.y);
 		Assert.Contains(rot, new[] { 90, 180 });
 		Assert.Equal(new Vector3(rot / 90, 0, 0), prop.transform.localPosition);
 		Assert.Equal(rot, prop.transform.eulerAngles.y);

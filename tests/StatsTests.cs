@@ -53,13 +53,14 @@ public class StatsTests : SceneTest
 			lab.Start_next_try();
 			Assert.False(lab.loosecam.activeSelf);
 			player.Go(5, 1, 5);
+			Input.SetAxis("Vertical", 1);
 			Scene.Run(1.5f, 0.25f);
 			Play(player, 0, 2);
 			lab.On_win();
 			Engine.Frame(0.25f);
 			Assert.Contains(GUI.drawn, l => l.Contains("TRY #2"));
 			Assert.Equal(6, Bars(120));
-			Assert.Equal(2, Bars(170));
+			Assert.Equal(6, Bars(170));
 			Assert.Equal(first + 3, Number("TOTAL PLAY TIME : "));
 		}
 		finally { Directory.SetCurrentDirectory(old); }

@@ -28,7 +28,7 @@ public class wall_v : MonoBehaviour {
 							transform.position = new Vector3(max, transform.position.y, transform.position.z);}
 				}
 				else if (pos_w - pos_p < 0 && rot_y_p > 47 && rot_y_p < 133){
-					transform.position = new Vector3(min + Random.value * (pos_p - 3) , transform.position.y, transform.position.z);
+					transform.position = new Vector3(min + Random.value * (pos_p - 3 - min) , transform.position.y, transform.position.z);
 						if (transform.position.x < min){
 							transform.position = new Vector3(min, transform.position.y, transform.position.z);}
 						if (transform.position.x > max){

@@ -80,19 +80,19 @@ public class lab_floors_only : Labyrinthe {
   }
   
   public void remove_win_floor_and_add_tunnel() {
-      if ((int)winquarter.transform.eulerAngles.y == 0) {
+      if (Mathf.RoundToInt(winquarter.transform.eulerAngles.y) % 360 == 0) {
           possiblewinfloors[0].SetActive(false);
           wintunnels[1].SetActive(true);
       }
-      if ((int)winquarter.transform.eulerAngles.y == 90) {
+      if (Mathf.RoundToInt(winquarter.transform.eulerAngles.y) == 90) {
           possiblewinfloors[1].SetActive(false);
           wintunnels[3].SetActive(true);
       }
-      if ((int)winquarter.transform.eulerAngles.y == 180) {
+      if (Mathf.RoundToInt(winquarter.transform.eulerAngles.y) == 180) {
           possiblewinfloors[2].SetActive(false);
           wintunnels[2].SetActive(true);
       }
-      if ((int)winquarter.transform.eulerAngles.y == 270) {
+      if (Mathf.RoundToInt(winquarter.transform.eulerAngles.y) == 270) {
           possiblewinfloors[3].SetActive(false);
           wintunnels[0].SetActive(true);
       }

@@ -252,9 +252,9 @@ public class Labyrinthe : MonoBehaviour {
 			{
 				array_ceiling[i,j] = (GameObject)GameObject.Instantiate(floor, new Vector3
 				                                                  (
-				 ((float)i)  * floor.transform.localScale.x + floor.transform.localScale.x/2, 
-				 wall.transform.localScale.y/2 - 0.5f,
-				 ((float)j)  * floor.transform.localScale.z + floor.transform.localScale.z/2),
+				 transform.position.x + ((float)i)  * floor.transform.localScale.x + floor.transform.localScale.x/2, 
+				 transform.position.y + wall.transform.localScale.y/2 - 0.5f,
+				 transform.position.z + ((float)j)  * floor.transform.localScale.z + floor.transform.localScale.z/2),
 				 Quaternion.identity);
 				
 				array_ceiling[i,j].name = "ceil" + i + "_" + j;
@@ -435,7 +435,7 @@ public class Labyrinthe : MonoBehaviour {
 		
 		foreach(GameObject wall in walls_around_room(player_i, player_j))
 		{
-			if((int)wall.transform.rotation.eulerAngles.z == 180)
+			if(Mathf.RoundToInt(wall.transform.rotation.eulerAngles.z) == 180)
 			{
 				nb_of_openings ++;
 			}
@@ -717,7 +717,7 @@ public class Labyrinthe : MonoBehaviour {
 	{
 		foreach(GameObject floors in array_floor)Destroy(floors);
 		foreach(GameObject ceil in array_ceiling)Destroy(ceil);
-		foreach(TextMesh txts in textmesh)Destroy(txts);
+		foreach(TextMesh txts in textmesh)if(txts)Destroy(txts.gameObject);
 		
 		Spawn_floor();
 		if(ceiling)Spawn_ceiling();
@@ -853,7 +853,7 @@ public class Labyrinthe : MonoBehaviour {
 				}
 				
 				
-				if(list_of_think_chains[list_of_tries.IndexOf(play_try)][j] != 0)
+				else
 				{
 					width_chain = list_of_think_chains[list_of_tries.IndexOf(play_try)][j] * 300 / play_try[2];
 					

@@ -20,7 +20,7 @@ public class lvl2floor_s : MonoBehaviour {
     
     public void get_id() {
 
-        int rot = (int)transform.parent.parent.eulerAngles.y; 
+        int rot = Mathf.RoundToInt(transform.parent.parent.eulerAngles.y) % 360; 
         if (rot == 0) {
             id = id_0;
         }

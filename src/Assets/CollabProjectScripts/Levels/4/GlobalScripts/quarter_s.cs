@@ -33,7 +33,7 @@ public class quarter_s : MonoBehaviour {
     
     private void adjust_props() {
         for (int i=0; i < props.transform.GetChildCount(); i++) {
-            props.transform.GetChild(i).GetComponent<prop_s>().adjust((int)transform.eulerAngles.y);
+            props.transform.GetChild(i).GetComponent<prop_s>().adjust(Mathf.RoundToInt(transform.eulerAngles.y) % 360);
         }
     }
     
