@@ -26,6 +26,7 @@ public class lift_s : MonoBehaviour {
 	void go_down() {
 		if (transform.position.y > start_pos_y) {
 			transform.position -= Vector3.up * speed * Time.deltaTime;
+			is_up = false;
 		} else {
 			transform.position = new Vector3(transform.position.x, start_pos_y, transform.position.z);
 			needs_to_go_down = false;

@@ -218,14 +218,14 @@ public class jumpr_s : MonoBehaviour {
 				return;
 			}
 		
-		if (dx < dz || dz < 1) {
+		if ((dx < dz && dx >= 1) || dz < 1) {
 			if (is_blocked_x()){
 				move_on_z();
 			} else {
 				move_on_x();	
 			}
 		} 
-		if (dz < dx || dx < 1){
+		else if (dz < dx || dx < 1){
 			if (is_blocked_z()){
 				move_on_x();
 			} else {

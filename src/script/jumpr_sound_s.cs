@@ -57,6 +57,7 @@ public class jumpr_sound_s : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(seen_jumpr, Camera.main.transform.position);
 				animate();
 				needs_to_play = false;
+				last_seen_position = transform.position;
             } else {
 				last_seen_position = transform.position;
 			}

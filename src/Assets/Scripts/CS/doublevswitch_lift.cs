@@ -79,7 +79,7 @@ public class doublevswitch_lift : MonoBehaviour {
 			is_going_down = true;
 			is_down = false;
 		}
-		else {
+		else if (current_state == "off") {
 			is_going_down = false;
 			is_down = true;
 		}
