@@ -181,12 +181,15 @@ public class SceneryTests : SceneTest
 		Assert.Equal(new Vector3(-5.61f, 9.6f, -25.99f), room.transform.position);
 		Assert.Equal(new Vector3(1, 1, 1), room.transform.localScale);
 
-		wh.gameObject.Go(0, 0, 35);
 		player.Go(0, 1, 60);
-		player.Turn(340);
-		Engine.Frame(0.1f);
-		Assert.InRange(wh.transform.position.z, 10, 40);
-		Assert.NotEqual(35, wh.transform.position.z);
+		foreach (float heading in new float[] { 340, 0 })
+		{
+			wh.gameObject.Go(0, 0, 35);
+			player.Turn(heading);
+			Engine.Frame(0.1f);
+			Assert.InRange(wh.transform.position.z, 10, 40);
+			Assert.NotEqual(35, wh.transform.position.z);
+		}
 		wv.max = 100;
 		wv.p_dist_min_to_move = 0;
 		player.Go(50, 1, 0);

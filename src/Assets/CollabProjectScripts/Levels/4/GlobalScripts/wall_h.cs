@@ -31,7 +31,7 @@ public class wall_h : MonoBehaviour {
                   }
                 }
         }
-        else if (((rot_y_p > (360-42))&&(rot_y_p < 360)) || ((rot_y_p > 0)&&(rot_y_p < 42))) { // player is ahead
+        else if (((rot_y_p > (360-42))&&(rot_y_p < 360)) || ((rot_y_p >= 0)&&(rot_y_p < 42))) { // player is ahead
                 transform.position = new Vector3(transform.position.x,transform.position.y,min+Random.value*max);
                 if (transform.position.z < min) {
                   transform.position = new Vector3(transform.position.x,transform.position.y,min);
