@@ -41,44 +41,43 @@ public class lvl_preprod_script : Labyrinthe {
 			Debug.Log("convdfuirvhnrioooommm : " + lvl_part);
 			float x = 9 + Random.value * 17;
 			float z = -27 - Random.value * 3;
-			float n = 125 + Random.value * 135;
+			float new_player_rot = 125 + Random.value * 135;
 			player.transform.position = new Vector3(x,-8.05f,z);
-			player.transform.rotation = Quaternion.Euler(new Vector3(player.transform.rotation.eulerAngles.x,n,player.transform.rotation.eulerAngles.z));
+			player.transform.rotation = Quaternion.Euler(new Vector3(player.transform.rotation.eulerAngles.x,new_player_rot,player.transform.rotation.eulerAngles.z));
 		}
 		if (lvl_part == "lab_solve") {
 			Debug.Log("labsooooolve : " + lvl_part);
-			int x = (int) (Random.value * 4);
-			float n = labyrinth_width;
-			float new_x, new_z, new_player_rot, new_jumper_rot;
-			switch (x) {
+			int room = (int) (Random.value * 4);
+			float new_x, new_z, new_player_rot, new_lighthouse_rot;
+			switch (room) {
 			default:
 				new_x = array_floor[0,1].transform.position.x;
 				new_z = array_floor[0,1].transform.position.z;
 				new_player_rot = 90f;
-				new_jumper_rot = 0f;
+				new_lighthouse_rot = 0f;
 				break;
 			case 1:
 				new_x = array_floor[1,0].transform.position.x;
 				new_z = array_floor[1,0].transform.position.z;
 				new_player_rot = 0f;
-				new_jumper_rot = 270f;
+				new_lighthouse_rot = 270f;
 				break;
 			case 2:
 				new_x = array_floor[2,1].transform.position.x;
 				new_z = array_floor[2,1].transform.position.z;
 				new_player_rot = 270f;
-				new_jumper_rot = 180f;
+				new_lighthouse_rot = 180f;
 				break;
 			case 3:
 				new_x = array_floor[1,2].transform.position.x;
 				new_z = array_floor[1,2].transform.position.z;
 				new_player_rot = 180f;
-				new_jumper_rot = 90f;
+				new_lighthouse_rot = 90f;
 				break;
 			}
 			player.transform.position = new Vector3(new_x,player.transform.position.y,new_z);
 			player.transform.rotation = Quaternion.Euler(new Vector3(player.transform.rotation.eulerAngles.x,new_player_rot,player.transform.rotation.eulerAngles.z));
-			lighthouse.transform.rotation = Quaternion.Euler(new Vector3(player.transform.rotation.eulerAngles.x,new_jumper_rot,player.transform.rotation.eulerAngles.z));
+			lighthouse.transform.rotation = Quaternion.Euler(new Vector3(player.transform.rotation.eulerAngles.x,new_lighthouse_rot,player.transform.rotation.eulerAngles.z));
 		}
 	}
 

@@ -60,7 +60,7 @@ public class jumpr_s : MonoBehaviour {
 	}
 
 
-	public bool is_hidden_2() {
+	public bool is_hidden() {
         List<RaycastHit> hits = new List<RaycastHit>();
         RaycastHit hit;
 		Vector3 camera_position= GameObject.FindWithTag("MainCamera").transform.position;
@@ -267,34 +267,34 @@ public class jumpr_s : MonoBehaviour {
 				}
 			}
 			GameObject closest_floor = floors_in_cast[0];
-			foreach (GameObject bla in floors_in_cast){
-				if (closest_floor != null && Vector3.Distance(transform.position,bla.transform.position) < Vector3.Distance(transform.position,closest_floor.transform.position)){
-					closest_floor = bla;
+			foreach (GameObject floor in floors_in_cast){
+				if (closest_floor != null && Vector3.Distance(transform.position,floor.transform.position) < Vector3.Distance(transform.position,closest_floor.transform.position)){
+					closest_floor = floor;
 				}
 			}
 
 			Vector3 pos;
-			Vector3 moveVector, moveVector2, moveVector3, moveVector4, moveVector5;
+			Vector3 moveVector, floor_direction;
 			pos = new Vector3(transform.position.x,0,transform.position.z);
-			moveVector5 = (closest_floor.transform.position - labyrinthe.array_floor[jumpr_i,jumpr_j].transform.position).normalized;
-			if (((@moveVector5.x == 1 || @moveVector5.x == -1) && Mathf.Abs(closest_floor.transform.position.z - transform.position.z) > 0.5f)			                                                              
-			    || ((@moveVector5.z == 1 || @moveVector5.z == -1) && Mathf.Abs(closest_floor.transform.position.x - transform.position.x) > 0.5f)){			         
-			    if (((@moveVector5.x == 1 || @moveVector5.x == -1) && Mathf.Abs(closest_floor.transform.position.z - transform.position.z) > 0.5f)){
-					moveVector2 = new Vector3(transform.position.x,0,closest_floor.transform.position.z) - pos;
-					transform.position += new Vector3(moveVector2.normalized.x * speed * Time.deltaTime, 0, moveVector2.normalized.z * speed * Time.deltaTime);
-					transform.rotation = Quaternion.LookRotation(moveVector2);
+			floor_direction = (closest_floor.transform.position - labyrinthe.array_floor[jumpr_i,jumpr_j].transform.position).normalized;
+			if (((floor_direction.x == 1 || floor_direction.x == -1) && Mathf.Abs(closest_floor.transform.position.z - transform.position.z) > 0.5f)			                                                              
+			    || ((floor_direction.z == 1 || floor_direction.z == -1) && Mathf.Abs(closest_floor.transform.position.x - transform.position.x) > 0.5f)){			         
+			    if (((floor_direction.x == 1 || floor_direction.x == -1) && Mathf.Abs(closest_floor.transform.position.z - transform.position.z) > 0.5f)){
+					moveVector = new Vector3(transform.position.x,0,closest_floor.transform.position.z) - pos;
+					transform.position += new Vector3(moveVector.normalized.x * speed * Time.deltaTime, 0, moveVector.normalized.z * speed * Time.deltaTime);
+					transform.rotation = Quaternion.LookRotation(moveVector);
 				}
-				if (((@moveVector5.z == 1 || @moveVector5.z == -1) && Mathf.Abs(closest_floor.transform.position.x - transform.position.x) > 0.5f)){
-					moveVector3 = new Vector3(closest_floor.transform.position.x,0,transform.position.z) - pos;
-					transform.position += new Vector3(moveVector3.normalized.x * speed * Time.deltaTime, 0, moveVector3.normalized.z * speed * Time.deltaTime);
-					transform.rotation = Quaternion.LookRotation(moveVector3);
+				if (((floor_direction.z == 1 || floor_direction.z == -1) && Mathf.Abs(closest_floor.transform.position.x - transform.position.x) > 0.5f)){
+					moveVector = new Vector3(closest_floor.transform.position.x,0,transform.position.z) - pos;
+					transform.position += new Vector3(moveVector.normalized.x * speed * Time.deltaTime, 0, moveVector.normalized.z * speed * Time.deltaTime);
+					transform.rotation = Quaternion.LookRotation(moveVector);
 				}
 			}
 			else {
 				if (Vector3.Distance(pos,closest_floor.transform.position)>0.5f ){
-					moveVector4 = closest_floor.transform.position - pos;
-					transform.position += new Vector3(moveVector4.normalized.x * speed * Time.deltaTime, 0, moveVector4.normalized.z * speed * Time.deltaTime);
-					transform.rotation = Quaternion.LookRotation(moveVector4);
+					moveVector = closest_floor.transform.position - pos;
+					transform.position += new Vector3(moveVector.normalized.x * speed * Time.deltaTime, 0, moveVector.normalized.z * speed * Time.deltaTime);
+					transform.rotation = Quaternion.LookRotation(moveVector);
 				} else {
 					floors_in_cast.Remove(closest_floor);
 				}
@@ -308,10 +308,10 @@ public class jumpr_s : MonoBehaviour {
 			}
 		}   else if (jumpr_i == labyrinthe.player_i && jumpr_j == labyrinthe.player_j) {
 
-			Vector3 moveVector6;
-			moveVector6 = new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z) - transform.position;
-			transform.position += new Vector3(moveVector6.normalized.x * speed * Time.deltaTime, 0, moveVector6.normalized.z * speed * Time.deltaTime);
-			transform.rotation = Quaternion.LookRotation(moveVector6);
+			Vector3 moveVector;
+			moveVector = new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z) - transform.position;
+			transform.position += new Vector3(moveVector.normalized.x * speed * Time.deltaTime, 0, moveVector.normalized.z * speed * Time.deltaTime);
+			transform.rotation = Quaternion.LookRotation(moveVector);
 		
 		}
 	}
@@ -381,13 +381,13 @@ public class jumpr_s : MonoBehaviour {
 
 	public void paint_path(){
 		GameObject[,] table = labyrinthe.array_floor;
-		GameObject bla;
+		GameObject floor;
 		int size_x = table.GetLength(0);
 		int size_y = table.GetLength(1);
 		for (int i = 0; i < size_x; i++){
 			for (int j = 0; j < size_y; j++){
-				bla = table[i,j];
-				bla.renderer.material.color = Color.white;
+				floor = table[i,j];
+				floor.renderer.material.color = Color.white;
 			}
 		}
 		
@@ -449,7 +449,7 @@ public class jumpr_s : MonoBehaviour {
 		if (p_id == jumpr_id && floors_in_cast.Count != 0) {
 			floors_in_cast.Clear();
 		}
-		if (p_id != jumpr_id && floors_in_cast.Count == 0 && !is_hidden_2()) {
+		if (p_id != jumpr_id && floors_in_cast.Count == 0 && !is_hidden()) {
 			fill_path();
 		}
 		Transform neck = transform.GetChild(0).FindChild("jpr_anim/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bone003");
@@ -463,7 +463,7 @@ public class jumpr_s : MonoBehaviour {
 		if (!transform.GetChild(0).FindChild("CLOWN").renderer.isVisible) {
 			rigidbody.isKinematic = false;
 			move();
-		} else if (is_hidden_2()){
+		} else if (is_hidden()){
 			rigidbody.isKinematic = false;
 			move();
 		} else {

@@ -135,11 +135,11 @@ public class Labyrinthe : MonoBehaviour {
 					GUI.DrawTexture(new Rect(gui_posx + graph_width_one, gui_posy, graph_width_two, 20), graph_blu);
 					
 					//Stats de chaque essai -------
-					for(int killmepls = 0; killmepls < list_of_chrono_posx[got_index].Count; killmepls++)
+					for(int chain = 0; chain < list_of_chrono_posx[got_index].Count; chain++)
 					{
-						float blu_width = list_of_chrono_width_blu[got_index][killmepls];
-						float orange_width = list_of_chrono_width_orange[got_index][killmepls];
-						float x_pos = list_of_chrono_posx[got_index][killmepls];
+						float blu_width = list_of_chrono_width_blu[got_index][chain];
+						float orange_width = list_of_chrono_width_orange[got_index][chain];
+						float x_pos = list_of_chrono_posx[got_index][chain];
 	
 						GUI.DrawTexture(new Rect(x_pos, gui_posy + 20, blu_width, 20), graph_blu);
 						GUI.DrawTexture(new Rect(x_pos, gui_posy + 20, orange_width, 20), graph_orange);
