@@ -40,6 +40,5 @@ public class armoire_s : MonoBehaviour {
 		}
 		if (Input.GetKeyUp(KeyCode.Space))
 			open_or_close();
-		return;
 	}
 }

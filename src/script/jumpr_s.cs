@@ -64,7 +64,6 @@ public class jumpr_s : MonoBehaviour {
         List<RaycastHit> hits = new List<RaycastHit>();
         RaycastHit hit;
 		Vector3 camera_position= GameObject.FindWithTag("MainCamera").transform.position;
-        BoxCollider boxCollider = gameObject.GetComponent<BoxCollider>();
         int nb_true_hits = 0;
 
 
@@ -184,13 +183,12 @@ public class jumpr_s : MonoBehaviour {
 		}
 
 	public void move_to_spot(){
-		GameObject sp = spot;
 		Vector3 pos;
 		Vector3 moveVector;
-		pos = new Vector3(transform.position.x,sp.transform.position.y,transform.position.z);
+		pos = new Vector3(transform.position.x,spot.transform.position.y,transform.position.z);
 	
-		if (Vector3.Distance(pos,sp.transform.position)>0.5f){
-			moveVector = sp.transform.position - pos;
+		if (Vector3.Distance(pos,spot.transform.position)>0.5f){
+			moveVector = spot.transform.position - pos;
 			transform.position += new Vector3(moveVector.normalized.x * speed * Time.deltaTime, 0, moveVector.normalized.z * speed * Time.deltaTime);
 			transform.rotation = Quaternion.LookRotation(moveVector);
 		} else {
@@ -454,7 +452,6 @@ public class jumpr_s : MonoBehaviour {
 		}
 		Transform neck = transform.GetChild(0).FindChild("jpr_anim/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bone003");
 		
-		Vector3 look_direction = player.transform.position - neck.position;
 		neck.LookAt(Camera.main.transform.position);
 		neck.rotation = Quaternion.Euler(new Vector3(neck.rotation.eulerAngles.x - 90, neck.rotation.eulerAngles.y, neck.rotation.eulerAngles.z));
 		distance_from_player = Vector3.Distance(transform.position, player.transform.position);

@@ -50,7 +50,7 @@ public class jumpr_sound_s : MonoBehaviour {
 		if (was_just_seen()) {
 			RaycastHit hitInfo;
 			if (Vector3.Distance(last_seen_position, transform.position) > min_distance_btw_sounds &&
-			    Physics.Raycast(script.player.transform.position, transform.position + new Vector3(0,0,0) - script.player.transform.position, out hitInfo)
+			    Physics.Raycast(script.player.transform.position, transform.position - script.player.transform.position, out hitInfo)
 			    && hitInfo.collider.gameObject.tag == "jumpr" 
 			    && !to_animate.animation.isPlaying)
 			{

@@ -115,7 +115,6 @@ public class script_5x5 : Labyrinthe {
 		if (lvl_part == "lab")
 			c_t.SetActive(true);
 		c_l.SetActive(true);
-		return;
 	}
 	
 	public override void Reveal () {
@@ -138,7 +137,6 @@ public class script_5x5 : Labyrinthe {
 			m_screen.trigger_blink(player_i, player_j, "wrong");
 			needs_to_tp_player = true;
 		}
-		return;
 	}
 	Vector3 ppos;
 

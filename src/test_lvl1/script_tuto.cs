@@ -29,7 +29,6 @@ public class script_tuto : Labyrinthe {
 
 		map = player.transform.FindChild("hand_origin/FBX_main/version003").gameObject;
 		map.renderer.material = maps[0];
-		return;
 	}
 
 	public override void Reveal () {
@@ -79,7 +78,6 @@ public class script_tuto : Labyrinthe {
 		if (player.transform.position.z > 45f
 			&& tuto_part == "step_3")
 			Application.LoadLevel(1);
-		return;
 	}
 
 }

@@ -33,6 +33,5 @@ public class door_switch : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		take_care_of_door();
-		return;
 	}
 }

@@ -153,6 +153,5 @@ public class doublevswitch_lift : MonoBehaviour {
 		if (sw_a.current_state == "off" && sw_b.current_state == "off") {
 			current_state = "off";
 		}
-		return;
 	}
 }

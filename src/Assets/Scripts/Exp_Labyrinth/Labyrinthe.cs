@@ -231,9 +231,9 @@ public class Labyrinthe : MonoBehaviour {
 			{
 				array_floor[i,j] = (GameObject)GameObject.Instantiate(floor, new Vector3
 				                                                  (
-				 transform.position.x + ((float)i) * floor.transform.localScale.x + floor.transform.localScale.x/2, 
+				 transform.position.x + i * floor.transform.localScale.x + floor.transform.localScale.x/2, 
 				 transform.position.y,//TRES IMPORTANT
-				 transform.position.z + ((float)j) * floor.transform.localScale.z + floor.transform.localScale.z/2),
+				 transform.position.z + j * floor.transform.localScale.z + floor.transform.localScale.z/2),
 				 Quaternion.identity);
 				
 				array_floor[i,j].name = "floor" + i + "_" + j;
@@ -252,9 +252,9 @@ public class Labyrinthe : MonoBehaviour {
 			{
 				array_ceiling[i,j] = (GameObject)GameObject.Instantiate(floor, new Vector3
 				                                                  (
-				 transform.position.x + ((float)i)  * floor.transform.localScale.x + floor.transform.localScale.x/2, 
+				 transform.position.x + i * floor.transform.localScale.x + floor.transform.localScale.x/2, 
 				 transform.position.y + wall.transform.localScale.y/2 - 0.5f,
-				 transform.position.z + ((float)j)  * floor.transform.localScale.z + floor.transform.localScale.z/2),
+				 transform.position.z + j * floor.transform.localScale.z + floor.transform.localScale.z/2),
 				 Quaternion.identity);
 				
 				array_ceiling[i,j].name = "ceil" + i + "_" + j;
@@ -273,9 +273,9 @@ public class Labyrinthe : MonoBehaviour {
 			{
 				array_wall_h[i,j] = (GameObject)GameObject.Instantiate(wall, new Vector3
 				                                                  (
-				 transform.position.x + ((float)i) * floor.transform.localScale.x + floor.transform.localScale.x/2, 
+				 transform.position.x + i * floor.transform.localScale.x + floor.transform.localScale.x/2, 
 				 transform.position.y, //TRES IMPORTANT
-				 transform.position.z + ((float)j) * floor.transform.localScale.z + floor.transform.localScale.z),
+				 transform.position.z + j * floor.transform.localScale.z + floor.transform.localScale.z),
 				 Quaternion.Euler(new Vector3(0, 0, (int)(UnityEngine.Random.value*2)*180)));
 				
 				array_wall_h[i,j].name = "wall_h_" + i + "_" + j;
@@ -291,9 +291,9 @@ public class Labyrinthe : MonoBehaviour {
 			{
 				array_wall_v[i,j] = (GameObject)GameObject.Instantiate(wall, new Vector3
 				                                                  (
-				 transform.position.x + ((float)i) * floor.transform.localScale.x + floor.transform.localScale.x, 
+				 transform.position.x + i * floor.transform.localScale.x + floor.transform.localScale.x, 
 				 transform.position.y, //TRES IMPORTANT
-				 transform.position.z + ((float)j) * floor.transform.localScale.z + floor.transform.localScale.z/2),
+				 transform.position.z + j * floor.transform.localScale.z + floor.transform.localScale.z/2),
 				 Quaternion.Euler(new Vector3(0, 90, (int)(UnityEngine.Random.value*2)*180)));
 				
 				array_wall_v[i,j].name = "wall_v_" + i + "_" + j;
@@ -331,8 +331,8 @@ public class Labyrinthe : MonoBehaviour {
 		int old_i = player_i;
 		int old_j = player_j;
 		
-		player_i = (int)((player.transform.position.x - transform.position.x)/(float)floor.transform.localScale.x);
-		player_j = (int)((player.transform.position.z - transform.position.z)/(float)floor.transform.localScale.z);
+		player_i = (int)((player.transform.position.x - transform.position.x)/floor.transform.localScale.x);
+		player_j = (int)((player.transform.position.z - transform.position.z)/floor.transform.localScale.z);
 		
 		if(player_i != old_i || player_j != old_j)
 		{
@@ -777,11 +777,9 @@ public class Labyrinthe : MonoBehaviour {
 		
 		if(ceiling)
 		{
-			GameObject temp_next_wall = null;
-					foreach(GameObject ceiling_0 in array_ceiling)
+					foreach(GameObject ceil in array_ceiling)
 					{
-						temp_next_wall = ceiling_0;
-						temp_next_wall.layer = LayerMask.NameToLayer("notvisibleonloosecam");
+						ceil.layer = LayerMask.NameToLayer("notvisibleonloosecam");
 					} 
 		}
 		Application.CaptureScreenshot("test_(" + DateTime.Now.Millisecond + ").png");

@@ -47,8 +47,7 @@ public class lvl1_script : MonoBehaviour {
 			}
 			if (chlg_part == 2) {
 				if (ppos.x > this.door2.transform.position.x + 1f) {
-					chlg_part = 3
-						;
+					chlg_part = 3;
 					this.jumpr_s.spot = spot_2;
 				}
 			}

@@ -15,7 +15,7 @@ public class lvl2floor_s : MonoBehaviour {
         if (GameObject.Find("jumpr") != null) {
             jpr_s = GameObject.Find("jumpr").GetComponent<jumpr_s>();
         }
-        pstate = pstate = GameObject.FindGameObjectWithTag("Player").GetComponent<s_mapstate>();
+        pstate = GameObject.FindGameObjectWithTag("Player").GetComponent<s_mapstate>();
     }
     
     public void get_id() {
